@@ -75,7 +75,8 @@ namespace EngineRoom.Settings
             {
                 XElement xmlSetting = new XElement("Set");
                 xmlSetting.Add(new XAttribute("key", keyValuePair.Key));
-                xmlSetting.Add(new XAttribute("value", keyValuePair.Value));
+                // A null value writes no attribute, which loads back as an absent key.
+                xmlSetting.SetAttributeValue("value", keyValuePair.Value);
                 xmlSettings.Add(xmlSetting);
             }
 

@@ -50,12 +50,15 @@ namespace EngineRoom.Settings.Tests
             var first = Load();
             first.Set("a", "1");
             first.Set("b", "2");
+            first.Set("c", "3");
+            first.Set("c", null);
             Assert.True(ServiceManager.UnloadService(first));
             m_loaded.Remove(first);
 
             var second = Load();
             Assert.Equal("1", second.Get("a"));
             Assert.Equal("2", second.Get("b"));
+            Assert.Null(second.Get("c"));
         }
 
         [Theory]
