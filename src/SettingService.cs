@@ -36,9 +36,7 @@ namespace EngineRoom.Settings
         {
             SaveSettings(m_settingsFilename);
 
-            bool ok = base.OnServiceUnload();
-
-            return ok;
+            return base.OnServiceUnload();
         }
         #endregion // Initialisation and Shutdown
 
